@@ -1,0 +1,317 @@
+using System;
+using System.Collections;
+using System.Runtime.CompilerServices;
+using System.Security.Cryptography;
+using System.Text;
+using Org.Mentalis.Security.Cryptography;
+
+namespace PIFile;
+
+internal class CheckPasswordEventArgs : EventArgs
+{
+    public bool CheckPassed;
+
+    public int Version;
+
+    public byte[] Password;
+
+    public string Pwd;
+
+    public CheckPasswordEventArgs(bool DefAction, byte[] Pwd, int iVer)
+    {
+        CheckPassed = false;
+        Version = iVer;
+        Password = Pwd;
+    }
+}
+
+internal class PromptPasswordEventArgs : EventArgs
+{
+    public string Password;
+}
+
+internal class CategoryEventArgs : EventArgs
+{
+    public int IconIndex;
+
+    public string Name;
+}
+
+internal class ItemEventArgs : EventArgs
+{
+    public DataItem AItem;
+}
+
+internal class DataStore
+{
+    public delegate void CheckPasswordEventHandler(object sender, CheckPasswordEventArgs e);
+
+    public delegate void PromptPasswordEventHandler(object sender, PromptPasswordEventArgs e);
+
+    public delegate void LoadCategoryEventHandler(object sender, CategoryEventArgs e);
+
+    public delegate void LoadItemEventHandler(object sender, ItemEventArgs e);
+
+    public enum LoadResult
+    {
+        Success,
+        Failed,
+        VersionNotSupported,
+        FileNotFound,
+        AuthenticationFailed
+    }
+
+    public static int iDataVersion;
+
+    public static int PwdLen;
+
+    public static int HashLen;
+
+    public static int NumFields;
+
+    public static int FieldNameLen;
+
+    public static int NumTypes;
+
+    private int iVersion;
+
+    private ICryptoTransform DecryptAlg;
+
+    private ICryptoTransform EncryptAlg;
+
+    private UnicodeEncoding Enc;
+
+    private bool bLoadSuccess;
+
+    private byte[] PwdHash;
+
+    private Hashtable FieldDescs;
+
+    private CheckPasswordEventHandler CheckPasswordEvent;
+
+    private PromptPasswordEventHandler PromptPasswordEvent;
+
+    private LoadCategoryEventHandler LoadCategoryEvent;
+
+    private LoadItemEventHandler LoadItemEvent;
+
+    static DataStore()
+    {
+        iDataVersion = 350;
+        PwdLen = 32;
+        HashLen = 16;
+        NumFields = 7;
+        FieldNameLen = 64;
+        NumTypes = 5;
+    }
+
+    public DataStore()
+    {
+        bLoadSuccess = false;
+        CheckPasswordEvent = null;
+        PromptPasswordEvent = null;
+        LoadCategoryEvent = null;
+        LoadItemEvent = null;
+        Enc = new UnicodeEncoding();
+        FieldDescs = new Hashtable();
+    }
+
+    public void InitNewFile()
+    {
+        bLoadSuccess = true;
+        int num = 0;
+        if (num < NumTypes)
+        {
+            do
+            {
+                FieldDescs.Add(num.ToString(), null);
+                num++;
+            } while (num < NumTypes);
+        }
+    }
+
+    public Hashtable GetFieldDescriptions()
+    {
+        return FieldDescs;
+    }
+
+    public byte[] GetPasswordHash()
+    {
+        return PwdHash;
+    }
+
+    public void InitCrypto(string Pwd)
+    {
+        PwdHash = new MD5CryptoServiceProvider().ComputeHash(Enc.GetBytes(Pwd));
+        RC4CryptoServiceProvider rC4CryptoServiceProvider = new RC4CryptoServiceProvider();
+        rC4CryptoServiceProvider.KeySize = 128;
+        rC4CryptoServiceProvider.Key = PwdHash;
+        DecryptAlg = rC4CryptoServiceProvider.CreateDecryptor();
+        EncryptAlg = rC4CryptoServiceProvider.CreateEncryptor();
+    }
+
+    public void Close()
+    {
+        if (DecryptAlg != null)
+        {
+            DecryptAlg.Dispose();
+        }
+
+        if (EncryptAlg != null)
+        {
+            EncryptAlg.Dispose();
+        }
+    }
+
+    public byte[] EncryptString(string Str, int iSize)
+    {
+        byte[] bytes = Enc.GetBytes(Str);
+        byte[] array = new byte[iSize];
+        array.Initialize();
+        Array.Copy(bytes, array, bytes.Length);
+        return EncryptAlg.TransformFinalBlock(array, 0, array.Length);
+    }
+
+    public string DecryptString(byte[] TextData, int iLength)
+    {
+        byte[] bytes = DecryptAlg.TransformFinalBlock(TextData, 0, iLength);
+        return Enc.GetString(bytes);
+    }
+
+    public string DecryptString(byte[] TextData)
+    {
+        string result;
+        try
+        {
+            byte[] bytes = DecryptAlg.TransformFinalBlock(TextData, 0, TextData.Length);
+            string text = Enc.GetString(bytes);
+            result = text.Substring(0, text.IndexOf('\0'));
+        }
+        catch (ArgumentOutOfRangeException)
+        {
+            result = string.Empty;
+        }
+
+        return result;
+    }
+
+    public static int GetCryptoStrByteCount(byte[] TextData)
+    {
+        int num = 0;
+        if (num < TextData.Length)
+        {
+            do
+            {
+                if (TextData[num] == 0)
+                {
+                    int num2 = num + 1;
+                    if (num2 >= TextData.Length || TextData[num2] == 0)
+                    {
+                        break;
+                    }
+                }
+
+                num += 2;
+            } while (num < TextData.Length);
+        }
+
+        if (num > TextData.Length)
+        {
+            num = TextData.Length;
+        }
+
+        return num;
+    }
+
+    public event CheckPasswordEventHandler CheckPassword
+    {
+        [MethodImpl(MethodImplOptions.Synchronized)]
+        add
+        {
+            CheckPasswordEvent = (CheckPasswordEventHandler)Delegate.Combine(CheckPasswordEvent, value);
+        }
+        [MethodImpl(MethodImplOptions.Synchronized)]
+        remove
+        {
+            CheckPasswordEvent = (CheckPasswordEventHandler)Delegate.Remove(CheckPasswordEvent, value);
+        }
+    }
+
+    [MethodImpl(MethodImplOptions.Synchronized)]
+    protected void raise_CheckPassword(object i1, CheckPasswordEventArgs i2)
+    {
+        if (CheckPasswordEvent != null)
+        {
+            CheckPasswordEvent(i1, i2);
+        }
+    }
+
+    public event PromptPasswordEventHandler PromptPassword
+    {
+        [MethodImpl(MethodImplOptions.Synchronized)]
+        add
+        {
+            PromptPasswordEvent = (PromptPasswordEventHandler)Delegate.Combine(PromptPasswordEvent, value);
+        }
+        [MethodImpl(MethodImplOptions.Synchronized)]
+        remove
+        {
+            PromptPasswordEvent = (PromptPasswordEventHandler)Delegate.Remove(PromptPasswordEvent, value);
+        }
+    }
+
+    [MethodImpl(MethodImplOptions.Synchronized)]
+    protected void raise_PromptPassword(object i1, PromptPasswordEventArgs i2)
+    {
+        if (PromptPasswordEvent != null)
+        {
+            PromptPasswordEvent(i1, i2);
+        }
+    }
+
+    public event LoadCategoryEventHandler LoadCategory
+    {
+        [MethodImpl(MethodImplOptions.Synchronized)]
+        add
+        {
+            LoadCategoryEvent = (LoadCategoryEventHandler)Delegate.Combine(LoadCategoryEvent, value);
+        }
+        [MethodImpl(MethodImplOptions.Synchronized)]
+        remove
+        {
+            LoadCategoryEvent = (LoadCategoryEventHandler)Delegate.Remove(LoadCategoryEvent, value);
+        }
+    }
+
+    [MethodImpl(MethodImplOptions.Synchronized)]
+    protected void raise_LoadCategory(object i1, CategoryEventArgs i2)
+    {
+        if (LoadCategoryEvent != null)
+        {
+            LoadCategoryEvent(i1, i2);
+        }
+    }
+
+    public event LoadItemEventHandler LoadItem
+    {
+        [MethodImpl(MethodImplOptions.Synchronized)]
+        add
+        {
+            LoadItemEvent = (LoadItemEventHandler)Delegate.Combine(LoadItemEvent, value);
+        }
+        [MethodImpl(MethodImplOptions.Synchronized)]
+        remove
+        {
+            LoadItemEvent = (LoadItemEventHandler)Delegate.Remove(LoadItemEvent, value);
+        }
+    }
+
+    [MethodImpl(MethodImplOptions.Synchronized)]
+    protected void raise_LoadItem(object i1, ItemEventArgs i2)
+    {
+        if (LoadItemEvent != null)
+        {
+            LoadItemEvent(i1, i2);
+        }
+    }
+}
