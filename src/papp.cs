@@ -9,6 +9,8 @@ public class AppSingleInst
 {
 	private Mutex mMutex;
 	private bool bOwnMutex;
+	private string mName;
+	private FileStream mLock;
 
 	/// <summary>
 	/// The mutex is created unowned; ownership is taken only by IsRunning.
@@ -16,6 +18,7 @@ public class AppSingleInst
 	public AppSingleInst(string AName)
 	{
 		bOwnMutex=false;
+		mName=AName;
 		mMutex=new Mutex(false,AName);
 	}
 
@@ -24,6 +27,17 @@ public class AppSingleInst
 		// Waits 50 ms; if another instance holds the mutex this returns true. An abandoned mutex
 		// throws AbandonedMutexException here.
 		bOwnMutex=mMutex.WaitOne(50,true);
+		// Under Mono a named mutex is seen by its own process only, so a lock on a file in the
+		// temp folder, held until Close, marks the running copy for the others.
+		try
+		{
+			mLock=new FileStream(Path.Combine(Path.GetTempPath(),mName+".lock"),FileMode.OpenOrCreate);
+			mLock.Lock(0,1);
+		}
+		catch (IOException)
+		{
+			return true;
+		}
 		return !bOwnMutex;
     }
 
@@ -41,6 +55,8 @@ public class AppSingleInst
 
 	public void Close()
 	{
+		if (mLock!=null)
+			mLock.Close();
 		mMutex.Close();
 	}
 

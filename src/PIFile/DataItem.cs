@@ -263,6 +263,7 @@ public class DataItem
             mInfo6 = (byte[])mInfo6.Clone(),
             mInfo7 = (byte[])mInfo7.Clone(),
             mInfoNote = (byte[])mInfoNote.Clone(),
+            iNoteLength = iNoteLength,
             ModifyDate = DateTime.Now
         };
     }

@@ -1,8 +1,10 @@
 using System;
 using System.Collections;
+using System.IO;
 using System.Runtime.CompilerServices;
 using System.Security.Cryptography;
 using System.Text;
+using Infragistics.Win.UltraWinTree;
 using Org.Mentalis.Security.Cryptography;
 
 namespace PIFile;
@@ -87,6 +89,8 @@ internal class DataStore
 
     private Hashtable FieldDescs;
 
+    private string DataFileName;
+
     private CheckPasswordEventHandler CheckPasswordEvent;
 
     private PromptPasswordEventHandler PromptPasswordEvent;
@@ -127,6 +131,129 @@ internal class DataStore
                 FieldDescs.Add(num.ToString(), null);
                 num++;
             } while (num < NumTypes);
+        }
+    }
+
+    public LoadResult LoadData(string FileName)
+    {
+        DataFileName = FileName;
+        if (!File.Exists(FileName))
+        {
+            PromptPasswordEventArgs promptArgs = new PromptPasswordEventArgs();
+            raise_PromptPassword(this, promptArgs);
+            if (string.IsNullOrEmpty(promptArgs.Password))
+            {
+                return LoadResult.AuthenticationFailed;
+            }
+
+            InitCrypto(promptArgs.Password);
+            InitNewFile();
+            return LoadResult.FileNotFound;
+        }
+
+        try
+        {
+            using BinaryReader reader = new BinaryReader(File.OpenRead(FileName));
+            iVersion = reader.ReadInt32();
+            if (iVersion > iDataVersion)
+            {
+                return LoadResult.VersionNotSupported;
+            }
+
+            if (iVersion < 200)
+            {
+                return LoadResult.Failed;
+            }
+
+            CheckPasswordEventArgs checkArgs = new CheckPasswordEventArgs(false, reader.ReadBytes(HashLen), iVersion);
+            raise_CheckPassword(this, checkArgs);
+            if (!checkArgs.CheckPassed)
+            {
+                return LoadResult.AuthenticationFailed;
+            }
+
+            InitCrypto(checkArgs.Pwd);
+            for (int type = 0; type < NumTypes; type++)
+            {
+                ArrayList names = null;
+                if (reader.ReadBoolean())
+                {
+                    names = new ArrayList(NumFields);
+                    for (int field = 0; field < NumFields; field++)
+                    {
+                        names.Add(DecryptString(reader.ReadBytes(FieldNameLen)));
+                    }
+                }
+
+                FieldDescs[type.ToString()] = names;
+            }
+
+            int numCategories = reader.ReadInt32();
+            for (int category = 0; category < numCategories; category++)
+            {
+                CategoryEventArgs categoryArgs = new CategoryEventArgs();
+                categoryArgs.Name = DecryptString(reader.ReadBytes(DataItem.DescLen));
+                categoryArgs.IconIndex = reader.ReadInt16();
+                raise_LoadCategory(this, categoryArgs);
+                int numItems = reader.ReadInt32();
+                for (int item = 0; item < numItems; item++)
+                {
+                    ItemEventArgs itemArgs = new ItemEventArgs();
+                    itemArgs.AItem = new DataItem(reader, iVersion);
+                    raise_LoadItem(this, itemArgs);
+                }
+            }
+        }
+        catch (IOException)
+        {
+            return LoadResult.Failed;
+        }
+
+        bLoadSuccess = true;
+        return LoadResult.Success;
+    }
+
+    public void SaveData(TreeNodesCollection Nodes)
+    {
+        // Nothing is written until a file has been opened or created, so a failed start
+        // leaves the file as it was.
+        if (!bLoadSuccess)
+        {
+            return;
+        }
+
+        using BinaryWriter writer = new BinaryWriter(File.Create(DataFileName));
+        writer.Write(iDataVersion);
+        writer.Write(PwdHash, 0, HashLen);
+        for (int type = 0; type < NumTypes; type++)
+        {
+            ArrayList names = (ArrayList)FieldDescs[type.ToString()];
+            writer.Write(names != null);
+            if (names != null)
+            {
+                foreach (string name in names)
+                {
+                    writer.Write(EncryptString(name, FieldNameLen));
+                }
+            }
+        }
+
+        writer.Write(Nodes.Count);
+        foreach (UltraTreeNode category in Nodes)
+        {
+            string name = category.Text;
+            if (name.Length > DataItem.DescCharLen)
+            {
+                name = name.Substring(0, DataItem.DescCharLen);
+            }
+
+            writer.Write(EncryptString(name, DataItem.DescLen));
+            writer.Write((short)Convert.ToInt32(category.Override.NodeAppearance.Image));
+            writer.Write(category.Nodes.Count);
+            foreach (UltraTreeNode item in category.Nodes)
+            {
+                ((DataItem)item.Tag).Store(writer);
+            }
         }
     }
 
@@ -184,8 +311,7 @@ internal class DataStore
         try
         {
             byte[] bytes = DecryptAlg.TransformFinalBlock(TextData, 0, TextData.Length);
-            string text = Enc.GetString(bytes);
-            result = text.Substring(0, text.IndexOf('\0'));
+            result = Enc.GetString(bytes, 0, GetCryptoStrByteCount(bytes));
         }
         catch (ArgumentOutOfRangeException)
         {

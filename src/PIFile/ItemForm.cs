@@ -559,9 +559,10 @@ namespace PIFile
 				int Count = 0;
 				while (Iterator.MoveNext())
 				{
-					// Stored descriptions fill the labels from Descp onward, in list order. A list
-					// longer than the array throws.
-					Labels[Count++].Text = (string)Iterator.Current;
+					// Stored descriptions fill the labels from Info1p onward, in list order, so
+					// Descp keeps its caption as with the defaults. A list longer than the array
+					// throws.
+					Labels[++Count].Text = (string)Iterator.Current;
 				}
 			}
 		}

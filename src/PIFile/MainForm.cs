@@ -35,8 +35,15 @@ namespace PIFile
 		DataStore MainData;
 		UltraTreeNode CurParent;
 		bool bHidePwd;
+		bool bTimedLock;
 		DataItem ClipItem;
 		UltraTreeNode DragItem;
+
+		/// <summary>
+		/// The data file, in the user's application-data folder.
+		/// </summary>
+		internal static String DataFile = System.IO.Path.Combine(
+			Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "PIFile", "PIFile.dat");
 
 		/// <summary>
 		/// Class constructor.
@@ -271,6 +278,76 @@ namespace PIFile
 			{
 				MainTree.CollapseAll();
 			}
+		}
+
+		/// <summary>
+		/// This function responds to a tools menu command. Called from BarMgr_ToolClick().
+		/// </summary>
+		/// <param name="Key">The tool key.</param>
+		void OnToolsMenu(String Key)
+		{
+			if (String.CompareOrdinal(Key, "Options") == 0)
+			{
+				if (new OptionForm().ShowDialog(this) == DialogResult.OK)
+				{
+					ApplyOptions();
+					if (MainTree.SelectedNodes.Count != 0)
+					{
+						LoadItem(MainTree.SelectedNodes[0]);
+					}
+				}
+			}
+			else if (String.CompareOrdinal(Key, "FieldDesc") == 0)
+			{
+				FieldNameForm Dlg = new FieldNameForm();
+
+				// The dialog edits the store's own table, so the names go into the data file with
+				// the next save.
+				Dlg.FieldDescs = MainData.GetFieldDescriptions();
+				Dlg.ShowDialog(this);
+				MainData.SaveData(MainTree.Nodes);
+				if (MainTree.SelectedNodes.Count != 0)
+				{
+					LoadItem(MainTree.SelectedNodes[0]);
+				}
+			}
+			else if (String.CompareOrdinal(Key, "ChangePwd") == 0)
+			{
+				LoginForm Dlg = new LoginForm(DataStore.iDataVersion);
+
+				// The current password is asked first, then the new one.
+				Dlg.CheckData = MainData.GetPasswordHash();
+				if (Dlg.ShowDialog(this) != DialogResult.OK)
+				{
+					return;
+				}
+				Dlg = new LoginForm(DataStore.iDataVersion);
+				if (Dlg.ShowDialog(this) != DialogResult.OK)
+				{
+					return;
+				}
+				DataStore NewData = new DataStore();
+				NewData.InitCrypto(Dlg.Pwd);
+				foreach (UltraTreeNode Node in MainTree.Nodes)
+				{
+					ProcessItems(MainData, NewData, Node);
+				}
+				NewData.Close();
+				MainData.InitCrypto(Dlg.Pwd);
+				Dlg.Pwd = String.Empty;
+				MainData.SaveData(MainTree.Nodes);
+			}
+		}
+
+		/// <summary>
+		/// This function applies the saved options: the password mask and the timed lock.
+		/// </summary>
+		void ApplyOptions()
+		{
+			bHidePwd = Convert.ToBoolean(OptionForm.GetSetting("HidePwd", 0));
+			bTimedLock = Convert.ToBoolean(OptionForm.GetSetting("TimedLock", 0));
+			SecuTimer.Interval = Convert.ToInt32(OptionForm.GetSetting("LockTime", "5")) * 60000;
+			SecuTimer.Enabled = bTimedLock;
 		}
 
 		/// <summary>
@@ -559,6 +636,24 @@ namespace PIFile
 		}
 
 		/// <summary>
+		/// Handler for the prompt password event: asks for the password of a new data file.
+		/// </summary>
+		/// <param name="sender">The event sender.</param>
+		/// <param name="e">The event arguments.</param>
+		void OnPromptPassword(Object sender, PromptPasswordEventArgs e)
+		{
+			LoginForm Dlg = new LoginForm(DataStore.iDataVersion);
+
+			Dlg.ShowInTaskbar = true;
+			Dlg.StartPosition = FormStartPosition.CenterScreen;
+			if (Dlg.ShowDialog(this) == DialogResult.OK)
+			{
+				e.Password = Dlg.Pwd;
+				Dlg.Pwd = String.Empty;
+			}
+		}
+
+		/// <summary>
 		/// Handler for the load category event.
 		/// </summary>
 		/// <param name="sender">The event sender.</param>
@@ -641,6 +736,99 @@ namespace PIFile
 				// The note is always rewritten, even when it is empty, so its stored length
 				// matches the new encryption.
 				Item.SetInfoNote(NewObj.EncryptString(NoteText, DataItem.NoteLen), (short)NoteText.Length);
+			}
+		}
+
+		/// <summary>
+		/// This function opens the data file, or creates it with one category, when the window
+		/// loads.
+		/// </summary>
+		/// <param name="sender">The event sender.</param>
+		/// <param name="e">The event arguments.</param>
+		void MainForm_Load(Object sender, System.EventArgs e)
+		{
+			AppRes AppResHelper = new AppRes();
+			String ErrKey = null;
+
+			ApplyOptions();
+			MainData = new DataStore();
+			MainData.CheckPassword += new DataStore.CheckPasswordEventHandler(OnCheckPassword);
+			MainData.PromptPassword += new DataStore.PromptPasswordEventHandler(OnPromptPassword);
+			MainData.LoadCategory += new DataStore.LoadCategoryEventHandler(OnLoadCategory);
+			MainData.LoadItem += new DataStore.LoadItemEventHandler(OnLoadItem);
+			System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(DataFile));
+			switch (MainData.LoadData(DataFile))
+			{
+				case DataStore.LoadResult.FileNotFound:
+					CategoryEventArgs Cate = new CategoryEventArgs();
+					Cate.Name = AppResHelper.GetString("DefCate");
+					OnLoadCategory(this, Cate);
+					MainData.SaveData(MainTree.Nodes);
+					break;
+				case DataStore.LoadResult.AuthenticationFailed:
+					ErrKey = "AuthFailed";
+					break;
+				case DataStore.LoadResult.Failed:
+					ErrKey = "LoadFailed";
+					break;
+				case DataStore.LoadResult.VersionNotSupported:
+					ErrKey = "BadVersion";
+					break;
+			}
+			if (ErrKey != null)
+			{
+				MessageBox.Show(AppResHelper.GetString(ErrKey), Application.SafeTopLevelCaptionFormat,
+					MessageBoxButtons.OK, MessageBoxIcon.Stop);
+				Close();
+				return;
+			}
+			MainTree.Nodes[0].Selected = true;
+			MainTree.ActiveNode = MainTree.Nodes[0];
+			MainTree.Nodes[0].BringIntoView();
+		}
+
+		/// <summary>
+		/// This function saves the tree and closes the store when the window closes.
+		/// </summary>
+		/// <param name="sender">The event sender.</param>
+		/// <param name="e">The event arguments.</param>
+		void MainForm_Closing(Object sender, System.ComponentModel.CancelEventArgs e)
+		{
+			if (MainData != null)
+			{
+				MainData.SaveData(MainTree.Nodes);
+				MainData.Close();
+			}
+		}
+
+		/// <summary>
+		/// This function locks the window after the chosen idle time until the password is given
+		/// again; Cancel closes the program.
+		/// </summary>
+		/// <param name="sender">The event sender.</param>
+		/// <param name="e">The event arguments.</param>
+		void SecuTimer_Tick(Object sender, System.EventArgs e)
+		{
+			// Input restarts the timer whatever the options say, so the option is checked here.
+			SecuTimer.Stop();
+			if (!bTimedLock)
+			{
+				return;
+			}
+			Hide();
+			LoginForm Dlg = new LoginForm(DataStore.iDataVersion);
+			Dlg.ShowInTaskbar = true;
+			Dlg.StartPosition = FormStartPosition.CenterScreen;
+			Dlg.CheckData = MainData.GetPasswordHash();
+			if (Dlg.ShowDialog() == DialogResult.OK)
+			{
+				Dlg.Pwd = String.Empty;
+				Show();
+				SecuTimer.Start();
+			}
+			else
+			{
+				Close();
 			}
 		}
 
@@ -922,7 +1110,7 @@ namespace PIFile
 
 				// Paste is enabled only when the clipboard holds tree nodes from a cut and the
 				// target node allows paste.
-				if (Array.IndexOf(iData.GetFormats(), "Infragistics.Win.UltraWinTree.TreeNodesCollection") >= 0)
+				if (iData != null && Array.IndexOf(iData.GetFormats(), "Infragistics.Win.UltraWinTree.TreeNodesCollection") >= 0)
 				{
 					if (Item.AllowPasteResolved == true)
 					{

@@ -5,6 +5,7 @@ namespace PIFile
 	using System.Drawing;
 	using System.Windows.Forms;
 	using System.ComponentModel;
+	using Microsoft.Win32;
 
 	public partial class OptionForm : Form
 	{
@@ -196,6 +197,49 @@ namespace PIFile
 			this.groupBox1.ResumeLayout(false);
 			this.groupBox2.ResumeLayout(false);
 			this.ResumeLayout(false);
+		}
+
+		/// <summary>
+		/// The current user's registry key that holds the settings; Mono keeps it in the home
+		/// folder.
+		/// </summary>
+		internal static string RegPath = @"Software\PIFile";
+
+		/// <summary>
+		/// Returns a saved setting, or Default when none is saved.
+		/// </summary>
+		internal static object GetSetting(string Name, object Default)
+		{
+			RegistryKey Key = Registry.CurrentUser.CreateSubKey(RegPath);
+			object Value = Key.GetValue(Name, Default);
+			Key.Close();
+			return Value;
+		}
+
+		/// <summary>
+		/// Shows the saved settings.
+		/// </summary>
+		private void OptionForm_Load(object sender, EventArgs e)
+		{
+			XmlEncode.Items.AddRange(XmlEncoding.Types);
+			HidePwd.Checked = Convert.ToBoolean(GetSetting("HidePwd", 0));
+			TimedLock.Checked = Convert.ToBoolean(GetSetting("TimedLock", 0));
+			LockTime.SelectedItem = GetSetting("LockTime", "5").ToString();
+			LockTime.Enabled = TimedLock.Checked;
+			XmlEncode.SelectedItem = GetSetting("XmlEncode", XmlEncoding.Types[0]).ToString();
+		}
+
+		/// <summary>
+		/// Saves the settings.
+		/// </summary>
+		private void OKBtn_Click(object sender, EventArgs e)
+		{
+			RegistryKey Key = Registry.CurrentUser.CreateSubKey(RegPath);
+			Key.SetValue("HidePwd", HidePwd.Checked ? 1 : 0);
+			Key.SetValue("TimedLock", TimedLock.Checked ? 1 : 0);
+			Key.SetValue("LockTime", LockTime.Text);
+			Key.SetValue("XmlEncode", XmlEncode.Text);
+			Key.Close();
 		}
 
 		/// <summary>

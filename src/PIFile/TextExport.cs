@@ -1,4 +1,5 @@
 using System;
+using System.Text;
 using System.Xml;
 using Infragistics.Win.UltraWinTree;
 
@@ -78,10 +79,10 @@ namespace PIFile
 						if (iValue<0 || iValue>iMaxIcon)
 							iValue=0;
 						Cat.Override.NodeAppearance.Image=iValue;
-						Cat.Override.LabelEdit=Infragistics.Win.DefaultableBoolean.False;
-						Cat.Override.AllowCut=Infragistics.Win.DefaultableBoolean.True;
+						Cat.Override.LabelEdit=Infragistics.Win.DefaultableBoolean.True;
+						Cat.Override.AllowCut=Infragistics.Win.DefaultableBoolean.False;
 						Cat.Override.AllowCopy=Infragistics.Win.DefaultableBoolean.False;
-						Cat.Override.AllowPaste=Infragistics.Win.DefaultableBoolean.False;
+						Cat.Override.AllowPaste=Infragistics.Win.DefaultableBoolean.True;
 						// Categories are added to the tree as they are read, so a failure partway
 						// leaves the earlier categories in place.
 						Nodes.Add(Cat);
@@ -188,6 +189,53 @@ namespace PIFile
 		static TextExport()
 		{
 			CurrentVersion=350;
+		}
+
+		/// <summary>
+		/// Writes every category and item, decrypted, in the form that TextImport reads, in the
+		/// encoding chosen in Options; "(Default)" is the writer's own.
+		/// </summary>
+		public void ToXml(string FileName,TreeNodesCollection Nodes,DataStore Store)
+		{
+			string EncName=OptionForm.GetSetting("XmlEncode",XmlEncoding.Types[0]).ToString();
+			XmlTextWriter Writer=new XmlTextWriter(FileName,
+				EncName==XmlEncoding.Types[0] ? null : Encoding.GetEncoding(EncName));
+			try
+			{
+				Writer.Formatting=Formatting.Indented;
+				Writer.WriteStartDocument();
+				Writer.WriteStartElement("PIFileItems");
+				Writer.WriteAttributeString("Version",CurrentVersion.ToString());
+				foreach (UltraTreeNode Cat in Nodes)
+				{
+					Writer.WriteStartElement("Category");
+					Writer.WriteAttributeString("Name",Cat.Text);
+					Writer.WriteAttributeString("Icon",Convert.ToInt32(Cat.Override.NodeAppearance.Image).ToString());
+					foreach (UltraTreeNode Entry in Cat.Nodes)
+					{
+						DataItem Data=(DataItem)Entry.Tag;
+						Writer.WriteStartElement("Item");
+						Writer.WriteAttributeString("Icon",Data.wIcon.ToString());
+						Writer.WriteAttributeString("Type",Data.wType.ToString());
+						Writer.WriteElementString("Description",Store.DecryptString(Data.Desc));
+						Writer.WriteElementString("Info1",Store.DecryptString(Data.Info1));
+						Writer.WriteElementString("Info2",Store.DecryptString(Data.Info2));
+						Writer.WriteElementString("Info3",Store.DecryptString(Data.Info3));
+						Writer.WriteElementString("Info4",Store.DecryptString(Data.Info4));
+						Writer.WriteElementString("Info5",Store.DecryptString(Data.Info5));
+						Writer.WriteElementString("Info6",Store.DecryptString(Data.Info6));
+						Writer.WriteElementString("Info7",Store.DecryptString(Data.Info7));
+						Writer.WriteElementString("Note",Data.GetNoteLength()>0 ? Store.DecryptString(Data.GetInfoNote()) : String.Empty);
+						Writer.WriteEndElement();
+					}
+					Writer.WriteEndElement();
+				}
+				Writer.WriteEndDocument();
+			}
+			finally
+			{
+				Writer.Close();
+			}
 		}
 	}
 }
