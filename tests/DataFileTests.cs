@@ -84,7 +84,9 @@ namespace PIFile.Tests
 
 			byte[] Data = File.ReadAllBytes(FileName);
 			File.WriteAllBytes(FileName, Data.Take(Data.Length - 2).ToArray());
-			Assert.Equal(DataStore.LoadResult.Failed, Open(FileName, "pw").LoadData(FileName));
+			List<string> Loaded = new List<string>();
+			Open(FileName, "pw", Loaded);
+			Assert.Equal(new[] { "Failed" }, Loaded);
 			BitConverter.GetBytes(DataStore.iDataVersion + 1).CopyTo(Data, 0);
 			File.WriteAllBytes(FileName, Data);
 			Assert.Equal(DataStore.LoadResult.VersionNotSupported, new DataStore().LoadData(FileName));
