@@ -307,18 +307,8 @@ internal class DataStore
 
     public string DecryptString(byte[] TextData)
     {
-        string result;
-        try
-        {
-            byte[] bytes = DecryptAlg.TransformFinalBlock(TextData, 0, TextData.Length);
-            result = Enc.GetString(bytes, 0, GetCryptoStrByteCount(bytes));
-        }
-        catch (ArgumentOutOfRangeException)
-        {
-            result = string.Empty;
-        }
-
-        return result;
+        byte[] bytes = DecryptAlg.TransformFinalBlock(TextData, 0, TextData.Length);
+        return Enc.GetString(bytes, 0, GetCryptoStrByteCount(bytes));
     }
 
     public static int GetCryptoStrByteCount(byte[] TextData)
