@@ -319,11 +319,14 @@ namespace PIFile
 				Dlg.CheckData = MainData.GetPasswordHash();
 				if (Dlg.ShowDialog(this) != DialogResult.OK)
 				{
+					Dlg.Dispose();
 					return;
 				}
+				Dlg.Dispose();
 				Dlg = new LoginForm(DataStore.iDataVersion);
 				if (Dlg.ShowDialog(this) != DialogResult.OK)
 				{
+					Dlg.Dispose();
 					return;
 				}
 				DataStore NewData = new DataStore();
@@ -335,6 +338,7 @@ namespace PIFile
 				NewData.Close();
 				MainData.InitCrypto(Dlg.Pwd);
 				Dlg.Pwd = String.Empty;
+				Dlg.Dispose();
 				MainData.SaveData(MainTree.Nodes);
 			}
 		}
@@ -633,6 +637,7 @@ namespace PIFile
 				// dialog no longer holds it.
 				Dlg.Pwd = String.Empty;
 			}
+			Dlg.Dispose();
 		}
 
 		/// <summary>
@@ -651,6 +656,7 @@ namespace PIFile
 				e.Password = Dlg.Pwd;
 				Dlg.Pwd = String.Empty;
 			}
+			Dlg.Dispose();
 		}
 
 		/// <summary>
@@ -830,6 +836,7 @@ namespace PIFile
 			{
 				Close();
 			}
+			Dlg.Dispose();
 		}
 
 		/// <summary>
