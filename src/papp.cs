@@ -99,12 +99,13 @@ class AppExcept
 
 	public AppExcept(string LogName)
 	{
-		mLogName=LogName;
+		// The log goes to the temp folder, which the user can write.
+		mLogName=Path.Combine(Path.GetTempPath(),LogName);
 		try
 		{
 			// Each start clears the previous log, so the file only holds errors from the current
 			// run.
-			File.Delete(@"c:\"+LogName);
+			File.Delete(mLogName);
 		}
 		catch (Exception) 
 		{
@@ -142,14 +143,14 @@ class AppExcept
 		try
 		{
 			StringBuilder Msg=new StringBuilder();
-			// Builds the user message before logging, so a failure writing the file still falls
-			// through to showing that error's text.
-			Msg.AppendFormat("A fatal error has occurred. Please email c:\\{0} to support@vendor.example. Error details:\n\n",
+			// A failure writing the file still falls through to showing that error's text,
+			// followed by the fatal error's details.
+			Msg.AppendFormat("A fatal error has occurred. Please email {0} to support@vendor.example. Error details:\n\n",
 				mLogName);
 			Msg.AppendFormat("{0}",e.ToString());
 			
 			// Append mode adds to the log created during this run.
-			StreamWriter sw=new StreamWriter(new FileStream(@"c:\"+mLogName,FileMode.Append));
+			StreamWriter sw=new StreamWriter(new FileStream(mLogName,FileMode.Append));
 			try
 			{
 				sw.Write(DateTime.Now.ToShortDateString()+" ");
@@ -166,7 +167,7 @@ class AppExcept
 		}
 		catch (Exception ex)
 		{
-			MessageBox.Show(ex.Message,Application.SafeTopLevelCaptionFormat,
+			MessageBox.Show(ex.Message+"\n\n"+e,Application.SafeTopLevelCaptionFormat,
 				MessageBoxButtons.OK,MessageBoxIcon.Stop);
 		}
 		finally

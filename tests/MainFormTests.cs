@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using Infragistics.Win.UltraWinToolbars;
 using Infragistics.Win.UltraWinTree;
@@ -163,6 +164,47 @@ namespace PIFile.Tests
 			Call(Form, "OnFileMenu", "Del");
 			Assert.Equal(new AppRes().GetString("CantDelOne"), Asked);
 			Assert.Equal(1, Tree(Form).Nodes.Count);
+		}
+
+		[Fact]
+		public void MakeCopyAddsAnEditedCopyBesideTheItem()
+		{
+			MainForm Form = Start("pw");
+			// An item saved without a note is copied too.
+			NewItem(Form, 3, "Mail", "alice", "secret", "");
+			Answer<ItemForm>(Edt =>
+			{
+				Find(Edt, "DescBox").Text = "Mail 2";
+				Click(Edt, "OKBtn");
+			});
+			Popup(Form, "MakeCopy");
+			Assert.Equal(new[] { "Mail", "Mail 2" }, Tree(Form).Nodes[0].Nodes.Cast<UltraTreeNode>().Select(n => n.Text));
+			Assert.Equal("alice", List(Form).Items[1].SubItems[1].Text);
+		}
+
+		[Fact]
+		public void AVersion200FileShowsItsNotesAndKeepsThemWhenSaved()
+		{
+			Directory.CreateDirectory(Dir);
+			DataStore Store = DataFileTests.Open(MainForm.DataFile, "pw");
+			UltraTree Old = new UltraTree();
+			Old.Nodes.Add("", "Old").Nodes.Add("", "Mail").Tag = DataFileTests.NewItem(Store, "Mail", "alice", "old note");
+			Store.SaveData(Old.Nodes);
+			// A version 200 item has neither the note length nor the modified date.
+			List<byte> Data = File.ReadAllBytes(MainForm.DataFile).ToList();
+			Data.RemoveRange(Data.Count - 8, 8);
+			Data.RemoveRange(Data.Count - DataItem.NoteLen - 2, 2);
+			Data.RemoveRange(0, 4);
+			Data.InsertRange(0, BitConverter.GetBytes(200));
+			File.WriteAllBytes(MainForm.DataFile, Data.ToArray());
+
+			MainForm Form = Start("pw");
+			Tree(Form).Nodes[0].Nodes[0].Selected = true;
+			Assert.Equal("old note", Get<TextBox>(Form, "NoteBox").Text);
+			Form.Close();
+			List<string> Loaded = new List<string>();
+			DataFileTests.Open(MainForm.DataFile, "pw", Loaded);
+			Assert.Equal(new[] { "Cat:Old:0", "Mail|alice|old note", "Success" }, Loaded);
 		}
 
 		[Fact]

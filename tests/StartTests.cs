@@ -1,4 +1,6 @@
+using System;
 using System.Diagnostics;
+using System.IO;
 using System.Windows.Forms;
 using Xunit;
 
@@ -20,6 +22,29 @@ namespace PIFile.Tests
 			Running.Release();
 			Running.Close();
 			Assert.True(Exited);
+		}
+
+		[Fact]
+		public void AFatalErrorIsLoggedWhereTheUserCanWriteAndShownWithItsDetails()
+		{
+			string Log = Path.Combine(Path.GetTempPath(), "PIFile.Tests.log");
+			AppExcept Except = new AppExcept("PIFile.Tests.log");
+			string Shown = null;
+			Ui.AnswerMessage(DialogResult.OK, Text => Shown = Text);
+			Except.DispMsg(new InvalidOperationException("first fault"));
+			// DispMsg ends the application; the quit it posts is taken here, not by the next dialog.
+			Application.DoEvents();
+			Assert.Contains(Log, Shown);
+			Assert.Contains("first fault", File.ReadAllText(Log));
+
+			// A log that cannot be written still leaves the error's details shown.
+			File.Delete(Log);
+			Directory.CreateDirectory(Log);
+			Ui.AnswerMessage(DialogResult.OK, Text => Shown = Text);
+			Except.DispMsg(new InvalidOperationException("second fault"));
+			Application.DoEvents();
+			Directory.Delete(Log);
+			Assert.Contains("second fault", Shown);
 		}
 
 		[Fact]

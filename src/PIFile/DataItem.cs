@@ -91,7 +91,9 @@ public class DataItem
         mInfo7 = Reader.ReadBytes(InfoLen);
         if (iVersion == 200)
         {
+            // Version 200 keeps no note length, so the note is taken as present.
             mInfoNote = Reader.ReadBytes(NoteLen);
+            iNoteLength = (short)NoteCharLen;
             return;
         }
 
@@ -262,7 +264,7 @@ public class DataItem
             mInfo5 = (byte[])mInfo5.Clone(),
             mInfo6 = (byte[])mInfo6.Clone(),
             mInfo7 = (byte[])mInfo7.Clone(),
-            mInfoNote = (byte[])mInfoNote.Clone(),
+            mInfoNote = (byte[])mInfoNote?.Clone(),
             iNoteLength = iNoteLength,
             ModifyDate = DateTime.Now
         };

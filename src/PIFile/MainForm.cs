@@ -189,11 +189,16 @@ namespace PIFile
 							{
 								((DataItem)Node.Tag).Clear();
 							}
-							// Selection moves to the previous visible node before removal so the
-							// tree keeps a selected node for later commands.
+							// Selection moves to the previous visible node before removal, or to the
+							// next category when the first is removed, so the tree keeps a selected
+							// node for later commands.
 							if (Item.PrevVisibleNode != null)
 							{
 								Item.PrevVisibleNode.Selected = true;
+							}
+							else
+							{
+								MainTree.Nodes[1].Selected = true;
 							}
 							MainTree.Nodes.Remove(Item);
 						}
