@@ -503,8 +503,8 @@ namespace PIFile
 
 		private void LoadType(string AType)
 		{
-			// Eight slots are written below, so Module.h must be at least 8.
-			Label [] Labels = new Label[(int)Module.h];
+			// Eight slots are written below, so Module.NumLabels must be at least 8.
+			Label [] Labels = new Label[Module.NumLabels];
 
 			Labels[0] = Descp;
 			Labels[1] = Info1p;
@@ -550,7 +550,7 @@ namespace PIFile
 					Key = Pre + Convert.ToString(i);
 					Labels[i].Text = Res.GetString(Key);
 					++i;
-				} while (i < 8);
+				} while (i < Module.NumLabels);
 			}
 			// grab user ones
 			else

@@ -554,7 +554,7 @@ namespace PIFile
 
 					// Every item type has exactly eight labelled fields, Desc plus Info1 to Info7,
 					// and the indexed assignments below rely on that count.
-					for (i = 0; i < 8; ++i)
+					for (i = 0; i < Module.NumLabels; ++i)
 					{
 						String rName = ftname + Convert.ToString(i);
 						lvItem = new ListViewItem();

@@ -8,6 +8,6 @@ namespace PIFile
 		/// <summary>
 		/// The number of labelled fields of an item: Description and Info1 to Info7.
 		/// </summary>
-		public static int h = 8;
+		public static int NumLabels = 8;
 	}
 }
