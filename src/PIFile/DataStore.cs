@@ -19,11 +19,11 @@ internal class CheckPasswordEventArgs : EventArgs
 
     public string Pwd;
 
-    public CheckPasswordEventArgs(bool DefAction, byte[] Pwd, int iVer)
+    public CheckPasswordEventArgs(bool DefAction, byte[] PwdHash, int iVer)
     {
         CheckPassed = false;
         Version = iVer;
-        Password = Pwd;
+        Password = PwdHash;
     }
 }
 
@@ -123,14 +123,9 @@ internal class DataStore
     public void InitNewFile()
     {
         bLoadSuccess = true;
-        int num = 0;
-        if (num < NumTypes)
+        for (int type = 0; type < NumTypes; type++)
         {
-            do
-            {
-                FieldDescs.Add(num.ToString(), null);
-                num++;
-            } while (num < NumTypes);
+            FieldDescs.Add(type.ToString(), null);
         }
     }
 
@@ -270,11 +265,11 @@ internal class DataStore
     public void InitCrypto(string Pwd)
     {
         PwdHash = new MD5CryptoServiceProvider().ComputeHash(Enc.GetBytes(Pwd));
-        RC4CryptoServiceProvider rC4CryptoServiceProvider = new RC4CryptoServiceProvider();
-        rC4CryptoServiceProvider.KeySize = 128;
-        rC4CryptoServiceProvider.Key = PwdHash;
-        DecryptAlg = rC4CryptoServiceProvider.CreateDecryptor();
-        EncryptAlg = rC4CryptoServiceProvider.CreateEncryptor();
+        RC4CryptoServiceProvider rc4 = new RC4CryptoServiceProvider();
+        rc4.KeySize = 128;
+        rc4.Key = PwdHash;
+        DecryptAlg = rc4.CreateDecryptor();
+        EncryptAlg = rc4.CreateEncryptor();
     }
 
     public void Close()
@@ -293,10 +288,10 @@ internal class DataStore
     public byte[] EncryptString(string Str, int iSize)
     {
         byte[] bytes = Enc.GetBytes(Str);
-        byte[] array = new byte[iSize];
-        array.Initialize();
-        Array.Copy(bytes, array, bytes.Length);
-        return EncryptAlg.TransformFinalBlock(array, 0, array.Length);
+        byte[] field = new byte[iSize];
+        field.Initialize();
+        Array.Copy(bytes, field, bytes.Length);
+        return EncryptAlg.TransformFinalBlock(field, 0, field.Length);
     }
 
     public string DecryptString(byte[] TextData, int iLength)
@@ -313,30 +308,26 @@ internal class DataStore
 
     public static int GetCryptoStrByteCount(byte[] TextData)
     {
-        int num = 0;
-        if (num < TextData.Length)
+        int count = 0;
+        while (count < TextData.Length)
         {
-            do
+            if (TextData[count] == 0)
             {
-                if (TextData[num] == 0)
+                if (count + 1 >= TextData.Length || TextData[count + 1] == 0)
                 {
-                    int num2 = num + 1;
-                    if (num2 >= TextData.Length || TextData[num2] == 0)
-                    {
-                        break;
-                    }
+                    break;
                 }
+            }
 
-                num += 2;
-            } while (num < TextData.Length);
+            count += 2;
         }
 
-        if (num > TextData.Length)
+        if (count > TextData.Length)
         {
-            num = TextData.Length;
+            count = TextData.Length;
         }
 
-        return num;
+        return count;
     }
 
     public event CheckPasswordEventHandler CheckPassword
@@ -354,11 +345,11 @@ internal class DataStore
     }
 
     [MethodImpl(MethodImplOptions.Synchronized)]
-    protected void raise_CheckPassword(object i1, CheckPasswordEventArgs i2)
+    protected void raise_CheckPassword(object sender, CheckPasswordEventArgs e)
     {
         if (CheckPasswordEvent != null)
         {
-            CheckPasswordEvent(i1, i2);
+            CheckPasswordEvent(sender, e);
         }
     }
 
@@ -377,11 +368,11 @@ internal class DataStore
     }
 
     [MethodImpl(MethodImplOptions.Synchronized)]
-    protected void raise_PromptPassword(object i1, PromptPasswordEventArgs i2)
+    protected void raise_PromptPassword(object sender, PromptPasswordEventArgs e)
     {
         if (PromptPasswordEvent != null)
         {
-            PromptPasswordEvent(i1, i2);
+            PromptPasswordEvent(sender, e);
         }
     }
 
@@ -400,11 +391,11 @@ internal class DataStore
     }
 
     [MethodImpl(MethodImplOptions.Synchronized)]
-    protected void raise_LoadCategory(object i1, CategoryEventArgs i2)
+    protected void raise_LoadCategory(object sender, CategoryEventArgs e)
     {
         if (LoadCategoryEvent != null)
         {
-            LoadCategoryEvent(i1, i2);
+            LoadCategoryEvent(sender, e);
         }
     }
 
@@ -423,11 +414,11 @@ internal class DataStore
     }
 
     [MethodImpl(MethodImplOptions.Synchronized)]
-    protected void raise_LoadItem(object i1, ItemEventArgs i2)
+    protected void raise_LoadItem(object sender, ItemEventArgs e)
     {
         if (LoadItemEvent != null)
         {
-            LoadItemEvent(i1, i2);
+            LoadItemEvent(sender, e);
         }
     }
 }
