@@ -55,25 +55,21 @@ public class DataItem
 
     private int GetCryptoStrByteCount(byte[] TextData)
     {
-        int num = 0;
-        if (num < TextData.Length)
+        int count = 0;
+        while (count < TextData.Length)
         {
-            do
+            if (TextData[count] == 0)
             {
-                if (TextData[num] == 0)
+                if (count + 1 >= TextData.Length || TextData[count + 1] == 0)
                 {
-                    int num2 = num + 1;
-                    if (num2 >= TextData.Length || TextData[num2] == 0)
-                    {
-                        break;
-                    }
+                    break;
                 }
+            }
 
-                num += 2;
-            } while (num < TextData.Length);
+            count += 2;
         }
 
-        return num;
+        return count;
     }
 
     public DataItem(BinaryReader Reader, int iVersion)
@@ -106,20 +102,17 @@ public class DataItem
             }
             else
             {
-                byte[] array = new byte[NoteLen];
-                array.Initialize();
-                mInfoNote = array;
+                mInfoNote = new byte[NoteLen];
+                mInfoNote.Initialize();
             }
 
-            DateTime result = DateTime.FromFileTime(Reader.ReadInt64());
-            ModifyDate = result;
+            ModifyDate = DateTime.FromFileTime(Reader.ReadInt64());
         }
     }
 
     public DataItem()
     {
-        DateTime now = DateTime.Now;
-        ModifyDate = now;
+        ModifyDate = DateTime.Now;
     }
 
     public byte[] Desc
