@@ -70,9 +70,7 @@ public class FieldNameForm : Form
         CloseBtn = new UltraButton();
         DefBtn = new UltraButton();
         SuspendLayout();
-        ListBox.ObjectCollection items = TypeBox.Items;
-        object[] items2 = new object[5] { "General Info", "Credit/Bank Card", "Personal Card", "Login Info", "Account Info" };
-        items.AddRange(items2);
+        TypeBox.Items.AddRange(new object[] { "General Info", "Credit/Bank Card", "Personal Card", "Login Info", "Account Info" });
         TypeBox.Location = new Point(8, 12);
         TypeBox.Name = "TypeBox";
         TypeBox.Size = new Size(128, 186);
@@ -169,58 +167,53 @@ public class FieldNameForm : Form
     private void LoadType(string AType, bool bDefault)
     {
         object descs = FieldDescs[AType];
-        System.Windows.Forms.TextBox[] array = new System.Windows.Forms.TextBox[7];
-        array[0] = NameBox1;
-        array[1] = NameBox2;
-        array[2] = NameBox3;
-        array[3] = NameBox4;
-        array[4] = NameBox5;
-        array[5] = NameBox6;
-        array[6] = NameBox7;
-        int num2;
+        System.Windows.Forms.TextBox[] boxes = new System.Windows.Forms.TextBox[DataStore.NumFields];
+        boxes[0] = NameBox1;
+        boxes[1] = NameBox2;
+        boxes[2] = NameBox3;
+        boxes[3] = NameBox4;
+        boxes[4] = NameBox5;
+        boxes[5] = NameBox6;
+        boxes[6] = NameBox7;
         if (descs != null && !bDefault)
         {
             IEnumerator enumerator = ((ArrayList)descs).GetEnumerator();
-            num2 = 0;
-            if (enumerator.MoveNext())
+            int index = 0;
+            while (enumerator.MoveNext())
             {
-                do
-                {
-                    array[num2++].Text = (string)enumerator.Current;
-                } while (enumerator.MoveNext());
+                boxes[index++].Text = (string)enumerator.Current;
             }
 
             bIsDefault = false;
         }
         else
         {
-            string text = null;
+            string prefix = null;
             switch (TypeBox.SelectedIndex)
             {
                 case 0:
-                    text = "Gen";
+                    prefix = "Gen";
                     break;
                 case 1:
-                    text = "Credit";
+                    prefix = "Credit";
                     break;
                 case 2:
-                    text = "Per";
+                    prefix = "Per";
                     break;
                 case 3:
-                    text = "Login";
+                    prefix = "Login";
                     break;
                 case 4:
-                    text = "Acct";
+                    prefix = "Acct";
                     break;
             }
 
             AppRes appRes = new AppRes();
-            int num3 = 1;
+            int field = 1;
             do
             {
-                string s = text + Convert.ToString(num3);
-                array[num3 - 1].Text = appRes.GetString(s);
-            } while (++num3 < 8);
+                boxes[field - 1].Text = appRes.GetString(prefix + Convert.ToString(field));
+            } while (++field < Module.NumLabels);
 
             bIsDefault = true;
         }
@@ -246,20 +239,14 @@ public class FieldNameForm : Form
                 return;
             }
 
-            ArrayList arrayList = new ArrayList(DataStore.NumFields);
-            System.Windows.Forms.TextBox[] array = new System.Windows.Forms.TextBox[7] { NameBox1, NameBox2, NameBox3, NameBox4, NameBox5, NameBox6, NameBox7 };
-            IEnumerator enumerator = array.GetEnumerator();
-            int num = 0;
-            if (enumerator.MoveNext())
+            ArrayList names = new ArrayList(DataStore.NumFields);
+            System.Windows.Forms.TextBox[] boxes = new System.Windows.Forms.TextBox[] { NameBox1, NameBox2, NameBox3, NameBox4, NameBox5, NameBox6, NameBox7 };
+            foreach (System.Windows.Forms.TextBox box in boxes)
             {
-                do
-                {
-                    System.Windows.Forms.TextBox textBox = array[num++];
-                    arrayList.Add(textBox.Text);
-                } while (enumerator.MoveNext());
+                names.Add(box.Text);
             }
 
-            FieldDescs[AType] = arrayList;
+            FieldDescs[AType] = names;
         }
     }
 
@@ -276,21 +263,18 @@ public class FieldNameForm : Form
             SaveType(iCurType.ToString());
         }
 
-        int selectedIndex = TypeBox.SelectedIndex;
-        LoadType(selectedIndex.ToString());
+        LoadType(TypeBox.SelectedIndex.ToString());
         iCurType = TypeBox.SelectedIndex;
     }
 
     private void CloseBtn_Click(object sender, EventArgs e)
     {
-        int selectedIndex = TypeBox.SelectedIndex;
-        SaveType(selectedIndex.ToString());
+        SaveType(TypeBox.SelectedIndex.ToString());
     }
 
     private void DefBtn_Click(object sender, EventArgs e)
     {
-        int selectedIndex = TypeBox.SelectedIndex;
-        LoadType(selectedIndex.ToString(), true);
+        LoadType(TypeBox.SelectedIndex.ToString(), true);
     }
 
     private void NameBox1_TextChanged(object sender, EventArgs e)
