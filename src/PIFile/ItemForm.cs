@@ -440,13 +440,11 @@ namespace PIFile
 			{
 				// The image's position in TreeIm becomes the item's ExtraData, and that value is
 				// what gets saved as wIcon.
-				int j = i++;
-				FavIconList.Items.Add(new FannSoft.FavIconControl.FavIconItem(new Bitmap((Image)ImageEnum.Current), j));
+				FavIconList.Items.Add(new FannSoft.FavIconControl.FavIconItem(new Bitmap((Image)ImageEnum.Current), i++));
 			}
 
 			// expire year
 			DateTime Now = DateTime.Today;
-			DateTime Final;
 			DateTime Iter = Now;
 			int Extra;
 
@@ -462,8 +460,7 @@ namespace PIFile
 				do
 				{
 					Info3.Items.Add(Iter.ToString("MM/yyyy"));
-					Final = Iter.AddMonths(1);
-					Iter = Final;
+					Iter = Iter.AddMonths(1);
 					--pos;
 				} while (pos > 0);
 			}
@@ -497,8 +494,7 @@ namespace PIFile
 
 		private void TypeBox_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
-			int ItemIndex = TypeBox.SelectedIndex;
-			LoadType(ItemIndex.ToString());
+			LoadType(TypeBox.SelectedIndex.ToString());
 		}
 
 		private void LoadType(string AType)
@@ -595,8 +591,7 @@ namespace PIFile
 				// The saved value is the icon's ExtraData, not the list position, so it still
 				// resolves through FindIcon if the list order changes.
 				AItem.wIcon = (short)FavIconList.Items[FavIconList.SelectedIndex].ExtraData;
-				DateTime LastModified = DateTime.Now;
-				AItem.ModifyDate = LastModified;
+				AItem.ModifyDate = DateTime.Now;
 				DialogResult=System.Windows.Forms.DialogResult.OK;
 				this.Close();
 			}
@@ -606,10 +601,10 @@ namespace PIFile
 		{
 			if (DescBox.TextLength == 0)
 			{
-				AppRes Info = new AppRes();
+				AppRes Res = new AppRes();
                 // The error text comes from the NoDesc resource. Clearing it with an empty string
                 // removes the icon.
-                FormErr.SetError(DescBox, Info.GetString("NoDesc"));
+                FormErr.SetError(DescBox, Res.GetString("NoDesc"));
 			}
 			else
 				FormErr.SetError(DescBox, string.Empty);

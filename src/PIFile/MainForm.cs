@@ -515,9 +515,8 @@ namespace PIFile
 			if (Node.Tag == null)
 			{
 				System.Text.StringBuilder Disp = new System.Text.StringBuilder();
-				int r = Node.Nodes.Count;
 
-				Disp.AppendFormat(AppResHelper.GetString("NumItems"), r);
+				Disp.AppendFormat(AppResHelper.GetString("NumItems"), Node.Nodes.Count);
 				lvItem = new ListViewItem();
 				lvItem.Text = Disp.ToString();
 				MainList.Items.Add(lvItem);
